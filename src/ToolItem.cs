@@ -19,6 +19,7 @@ public class ToolItem : MonoBehaviour
     //---------------------------------------------------
     void Update()
     {
+        UpdateRotation();
     }
     //---------------------------------------------------
     void OnPress(bool isPressed)
