@@ -5,7 +5,7 @@ public class ToolItem : MonoBehaviour
     public ToolType type;
     public AudioClip workSound;
 
-    private EpicGame GS;
+    private EpicGame game;
     private Vector3 oldPosition;
     private Vector3 currentPosition;
     private Vector3 startPosition;
@@ -13,7 +13,7 @@ public class ToolItem : MonoBehaviour
     //---------------------------------------------------
     void Start()
     {
-        GS = EpicGame.Instance;
+        game = EpicGame.Instance;
         startPosition = transform.localPosition;
     }
     //---------------------------------------------------
@@ -25,7 +25,7 @@ public class ToolItem : MonoBehaviour
     void OnPress(bool isPressed)
     {
         // Drawing is allowed only while a tool is held down.
-        GS.canDraw = isPressed;
+        game.canDraw = isPressed;
 
         // The flag keeps repeated press events from stacking loops and stops only a loop this tool
         // started.
