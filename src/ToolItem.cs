@@ -46,12 +46,9 @@ public class ToolItem : MonoBehaviour
         oldPosition = currentPosition;
         currentPosition = transform.localPosition;
 
-        // Without movement, Atan2(0, 0) would give 0 and snap the tool to point up.
-        if (currentPosition.Equals(oldPosition) == true || (currentPosition - oldPosition) == Vector3.zero)
-            return;
-
         Vector3 dir = currentPosition - oldPosition;
 
+        // Without movement, Atan2(0, 0) would give 0 and snap the tool to point up.
         if (dir == Vector3.zero)
             return;
 
