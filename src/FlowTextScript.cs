@@ -53,10 +53,9 @@ public class FlowTextScript : MonoBehaviour
     }
     public void SetToTargetPosition(Transform target)
     {
-        Vector2 pos2 = Vector2.zero;
-        pos2 = Camera.main.WorldToViewportPoint(target.position);
+        Vector2 viewportPoint = Camera.main.WorldToViewportPoint(target.position);
         // This maps the main-camera viewport point into NGUI pixel space, adjusted for UIRoot
         // scaling.
-        transform.localPosition = UICamera.ViewportToScreenPoint(pos2 * UIRoot.GetPixelSizeAdjustment(gameObject));
+        transform.localPosition = UICamera.ViewportToScreenPoint(viewportPoint * UIRoot.GetPixelSizeAdjustment(gameObject));
     }
 }

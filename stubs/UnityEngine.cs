@@ -52,7 +52,7 @@ public class Transform : Component
 }
 public record struct Vector2(float x, float y)
 {
-    public static readonly Vector2 zero = new(0, 0), up = new(0, 1);
+    public static readonly Vector2 up = new(0, 1);
     public static Vector2 operator *(Vector2 v, float f) => new(v.x * f, v.y * f);
 }
 public record struct Vector3(float x, float y, float z)
