@@ -11,13 +11,13 @@ public class FlowTextScript : MonoBehaviour
     private UILabel label;
 
     Camera gameCamera;
-    Camera UICamera;
+    Camera uiCamera;
     GameObject messageContainer;
     //---------------------------------
     void Awake()
     {
         label = GetComponent<UILabel>();
-        UICamera = NGUITools.FindCameraForLayer(gameObject.layer);
+        uiCamera = NGUITools.FindCameraForLayer(gameObject.layer);
         messageContainer = GameObject.FindGameObjectWithTag("UIMessageContainer");
         // This needs an object tagged UIMessageContainer in the scene. The scale reset drops
         // whatever scale reparenting carried over.
@@ -56,6 +56,6 @@ public class FlowTextScript : MonoBehaviour
         Vector2 viewportPoint = Camera.main.WorldToViewportPoint(target.position);
         // This maps the main-camera viewport point into NGUI pixel space, adjusted for UIRoot
         // scaling.
-        transform.localPosition = UICamera.ViewportToScreenPoint(viewportPoint * UIRoot.GetPixelSizeAdjustment(gameObject));
+        transform.localPosition = uiCamera.ViewportToScreenPoint(viewportPoint * UIRoot.GetPixelSizeAdjustment(gameObject));
     }
 }
