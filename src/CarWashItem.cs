@@ -84,7 +84,7 @@ public class CarWashItem : MonoBehaviour
 
                 // Integer percentage, rounded down. For example, 1400 opaque pixels of 10000 gives
                 // 14, which is at most 15, so the layer counts as cleared.
-                if (((filledPixels * 100) / maxPixels) <= completePercent)
+                if (filledPixels * 100 / maxPixels <= completePercent)
                 {
                     currentTextureIndex++;
                     // The last texture is only ever shown underneath and is never rubbed. With 4
